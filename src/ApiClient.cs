@@ -14,7 +14,7 @@ namespace JiasuqiClient {
         }
 
         public static string BaseUrl {
-            get { return "https://vpn.example/api/"; }
+            get { return System.Environment.GetEnvironmentVariable("JIASUQI_API_URL") ?? "https://vpn.example/api/"; }
         }
 
         private static HttpWebRequest CreateRequest(string path, string method) {

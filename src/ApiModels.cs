@@ -5,9 +5,21 @@ namespace JiasuqiClient {
     /// Property names are the JSON keys exactly, which is why they are snake_case; renaming one
     /// stops it from being filled.
     /// </summary>
+    public class ApiResponse<T> {
+        public int code { get; set; }
+        public string msg { get; set; }
+        public T data { get; set; }
+        public bool IsSuccess { get { return code == 0; } }
+    }
+
     public class LoginResult {
         public string token { get; set; }
         public User user { get; set; }
+    }
+
+    public class User {
+        public long id { get; set; }
+        public string username { get; set; }
     }
 
     public class UserWrap {
@@ -23,6 +35,19 @@ namespace JiasuqiClient {
         public string download_url { get; set; }
         public string update_log { get; set; }
     }
+    public class NodeConfig {
+        public string host { get; set; }
+        public int port { get; set; }
+        public string uuid { get; set; }
+        public string flow { get; set; }
+        public RealityConfig reality { get; set; }
+    }
+
+    public class Node : NodeConfig {
+        public int id { get; set; }
+        public string name { get; set; }
+    }
+
     public class NodeList {
         public List<Node> nodes { get; set; }
         /// <summary>
