@@ -44,7 +44,7 @@ namespace JiasuqiClient
                     VpnManager.Stop();
                     VpnManager.CleanupResidualAdapter();
                     System.Threading.Thread.Sleep(500);
-                    VpnManager.StartProcess(_node);
+                    VpnManager.Start(_node);
                     if (session != _session) return;
 
                     _stateSince = DateTime.Now;
@@ -137,12 +137,12 @@ namespace JiasuqiClient
                     VpnManager.Stop();
                     VpnManager.CleanupResidualAdapter();
                     System.Threading.Thread.Sleep(500);
-                    VpnManager.StartProcess(_node);
+                    VpnManager.Start(_node);
                     // A Disconnect or newer Connect during the stop/start bumps _session, so this
                     // older run exits without touching state or clearing _busy.
                     if (session != _session) return;
 
-                    // The timeout is measured from here, after StartProcess returns, so the stop,
+                    // The timeout is measured from here, after Start returns, so the stop,
                     // cleanup and 500 ms wait do not count against it.
                     _stateSince = DateTime.Now;
                     _busy = false;

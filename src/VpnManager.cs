@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net.NetworkInformation;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
@@ -185,6 +186,27 @@ namespace JiasuqiClient {
                     } finally {
                         try { p.Dispose(); } catch { }
                     }
+                }
+            } catch {
+            }
+        }
+
+        /// <summary>True while the tun adapter that BuildConfig names exists.</summary>
+        public static bool IsAdapterExists() {
+            foreach (var ni in NetworkInterface.GetAllNetworkInterfaces()) {
+                if (ni.Name == "xray0") return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Waits up to five seconds for a stopped engine's adapter to go away, so that it is not
+        /// taken for the next instance's.
+        /// </summary>
+        public static void CleanupResidualAdapter() {
+            try {
+                for (int i = 0; i < 50 && IsAdapterExists(); i++) {
+                    System.Threading.Thread.Sleep(100);
                 }
             } catch {
             }
