@@ -41,10 +41,14 @@ namespace JiasuqiClient
             {
                 try
                 {
-                    VpnManager.Stop();
-                    VpnManager.CleanupResidualAdapter();
-                    System.Threading.Thread.Sleep(500);
-                    VpnManager.Start(_node);
+                    lock (_engineLock)
+                    {
+                        if (session != _session) return;
+                        VpnManager.Stop();
+                        VpnManager.CleanupResidualAdapter();
+                        System.Threading.Thread.Sleep(500);
+                        VpnManager.Start(_node);
+                    }
                     if (session != _session) return;
 
                     _stateSince = DateTime.Now;
@@ -62,16 +66,21 @@ namespace JiasuqiClient
 
         public void Disconnect()
         {
-            // Only the in-flight task's final state update is dropped; its stop/start calls still
-            // run.
-            _session++; // cancel any in-flight connect/restart work
+            // An in-flight task that has not started the engine yet skips it; one that has is
+            // stopped here, since the stop waits for its start to finish.
+            int session = ++_session; // cancel any in-flight connect/restart work
             _busy = true;
 
             Task.Run(() =>
             {
-                try { VpnManager.Stop(); } catch { }
-                _busy = false;
-                SetState(VpnState.Disconnected);
+                lock (_engineLock)
+                {
+                    // A newer Connect has taken over, and its own task stops the engine first.
+                    if (session != _session) return;
+                    try { VpnManager.Stop(); } catch { }
+                    _busy = false;
+                    SetState(VpnState.Disconnected);
+                }
             });
         }
 
@@ -90,6 +99,8 @@ namespace JiasuqiClient
         // ---- internals ----
 
         private bool _busy;
+        // Held while a task stops or starts the engine, so a later action's task cannot run between.
+        private readonly object _engineLock = new object();
 
         private void HandleConnecting()
         {
@@ -134,12 +145,17 @@ namespace JiasuqiClient
             {
                 try
                 {
-                    VpnManager.Stop();
-                    VpnManager.CleanupResidualAdapter();
-                    System.Threading.Thread.Sleep(500);
-                    VpnManager.Start(_node);
+                    lock (_engineLock)
+                    {
+                        if (session != _session) return;
+                        VpnManager.Stop();
+                        VpnManager.CleanupResidualAdapter();
+                        System.Threading.Thread.Sleep(500);
+                        VpnManager.Start(_node);
+                    }
                     // A Disconnect or newer Connect during the stop/start bumps _session, so this
-                    // older run exits without touching state or clearing _busy.
+                    // older run exits without touching state or clearing _busy, and that action's
+                    // own task then stops the engine it started.
                     if (session != _session) return;
 
                     // The timeout is measured from here, after Start returns, so the stop,

@@ -95,6 +95,17 @@ namespace JiasuqiClient.Tests
         }
 
         [Fact]
+        public void DisconnectRightAfterConnectLeavesTheEngineStopped()
+        {
+            var vpn = new VpnConnection();
+            vpn.Connect(Node("6f1c2a3e-8b4d-4c5e-9f60-7a8b9c0d1e2f"));
+            vpn.Disconnect();
+            Thread.Sleep(3000);
+            Assert.Equal(VpnState.Disconnected, vpn.State);
+            Assert.False(VpnManager.IsRunning);
+        }
+
+        [Fact]
         public void EngineRefusingTheNodeFails()
         {
             var vpn = new VpnConnection();
