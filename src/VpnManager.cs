@@ -113,6 +113,7 @@ namespace JiasuqiClient {
                 { "routing", new Dictionary<string, object> {
                     { "domainStrategy", "AsIs" },
                     { "rules", new List<object> {
+                        new Dictionary<string, object> { { "type", "field" }, { "inboundTag", new object[] { "api" } }, { "outboundTag", "api" } },
                         new Dictionary<string, object> { { "type", "field" }, { "inboundTag", new object[] { "tun" } }, { "outboundTag", "proxy" } },
                         new Dictionary<string, object> { { "type", "field" }, { "inboundTag", new object[] { "socks-in" } }, { "outboundTag", "proxy" } }
                     }}
