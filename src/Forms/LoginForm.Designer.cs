@@ -70,7 +70,7 @@ namespace JiasuqiClient.Forms
 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.ClientSize = new System.Drawing.Size(440, 560);
-            this.BackColor = Color.FromArgb(246, 249, 252);
+            this.BackColor = UiTheme.Bg;
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
             this.StartPosition = FormStartPosition.CenterScreen;
@@ -78,7 +78,7 @@ namespace JiasuqiClient.Forms
 
             this.pnlHeader.Dock = DockStyle.Top;
             this.pnlHeader.Height = 120;
-            this.pnlHeader.BackColor = Color.FromArgb(37, 99, 235);
+            this.pnlHeader.BackColor = UiTheme.Primary;
             this.pnlHeader.Controls.Add(this.lblTitle);
             this.pnlHeader.Controls.Add(this.lblSub);
 
@@ -108,7 +108,7 @@ namespace JiasuqiClient.Forms
 
             this.lblUser.Text = "用户名";
             this.lblUser.Font = new Font("微软雅黑", 9F);
-            this.lblUser.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblUser.ForeColor = UiTheme.TextMuted;
             this.lblUser.AutoSize = true;
             this.lblUser.Location = new System.Drawing.Point(30, 28);
             this.txtUsername.Location = new System.Drawing.Point(30, 50);
@@ -117,7 +117,7 @@ namespace JiasuqiClient.Forms
 
             this.lblPass.Text = "密码";
             this.lblPass.Font = new Font("微软雅黑", 9F);
-            this.lblPass.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblPass.ForeColor = UiTheme.TextMuted;
             this.lblPass.AutoSize = true;
             this.lblPass.Location = new System.Drawing.Point(30, 98);
             this.txtPassword.Location = new System.Drawing.Point(30, 120);
@@ -129,14 +129,14 @@ namespace JiasuqiClient.Forms
             this.btnLogin.Font = new Font("微软雅黑", 11F, System.Drawing.FontStyle.Bold);
             this.btnLogin.FlatStyle = FlatStyle.Flat;
             this.btnLogin.FlatAppearance.BorderSize = 0;
-            this.btnLogin.BackColor = Color.FromArgb(37, 99, 235);
+            this.btnLogin.BackColor = UiTheme.Primary;
             this.btnLogin.ForeColor = Color.White;
             this.btnLogin.Location = new System.Drawing.Point(30, 170);
             this.btnLogin.Size = new System.Drawing.Size(300, 42);
             this.btnLogin.Click += new System.EventHandler(this.btnLogin_Click);
 
             this.linkRegister.Text = "没有账号？去注册";
-            this.linkRegister.LinkColor = Color.FromArgb(37, 99, 235);
+            this.linkRegister.LinkColor = UiTheme.Primary;
             this.linkRegister.Font = new Font("微软雅黑", 9F);
             this.linkRegister.AutoSize = true;
             this.linkRegister.Location = new System.Drawing.Point(30, 228);
@@ -161,7 +161,7 @@ namespace JiasuqiClient.Forms
 
             this.lblRegUser.Text = "用户名";
             this.lblRegUser.Font = new Font("微软雅黑", 9F);
-            this.lblRegUser.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblRegUser.ForeColor = UiTheme.TextMuted;
             this.lblRegUser.AutoSize = true;
             this.lblRegUser.Location = new System.Drawing.Point(30, 20);
             this.txtRegUsername.Location = new System.Drawing.Point(30, 42);
@@ -170,7 +170,7 @@ namespace JiasuqiClient.Forms
 
             this.lblRegPass.Text = "密码";
             this.lblRegPass.Font = new Font("微软雅黑", 9F);
-            this.lblRegPass.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblRegPass.ForeColor = UiTheme.TextMuted;
             this.lblRegPass.AutoSize = true;
             this.lblRegPass.Location = new System.Drawing.Point(30, 85);
             this.txtRegPassword.Location = new System.Drawing.Point(30, 107);
@@ -180,7 +180,7 @@ namespace JiasuqiClient.Forms
 
             this.lblRegConfirm.Text = "确认密码";
             this.lblRegConfirm.Font = new Font("微软雅黑", 9F);
-            this.lblRegConfirm.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblRegConfirm.ForeColor = UiTheme.TextMuted;
             this.lblRegConfirm.AutoSize = true;
             this.lblRegConfirm.Location = new System.Drawing.Point(30, 150);
             this.txtRegConfirm.Location = new System.Drawing.Point(30, 172);
@@ -190,7 +190,7 @@ namespace JiasuqiClient.Forms
 
             this.lblReferrer.Text = "推荐人ID（选填）";
             this.lblReferrer.Font = new Font("微软雅黑", 9F);
-            this.lblReferrer.ForeColor = Color.FromArgb(120, 130, 145);
+            this.lblReferrer.ForeColor = UiTheme.TextMuted;
             this.lblReferrer.AutoSize = true;
             this.lblReferrer.Location = new System.Drawing.Point(30, 215);
             this.txtReferrer.Location = new System.Drawing.Point(30, 237);
@@ -201,14 +201,14 @@ namespace JiasuqiClient.Forms
             this.btnRegister.Font = new Font("微软雅黑", 11F, System.Drawing.FontStyle.Bold);
             this.btnRegister.FlatStyle = FlatStyle.Flat;
             this.btnRegister.FlatAppearance.BorderSize = 0;
-            this.btnRegister.BackColor = Color.FromArgb(6, 182, 212);
+            this.btnRegister.BackColor = UiTheme.Accent;
             this.btnRegister.ForeColor = Color.White;
             this.btnRegister.Location = new System.Drawing.Point(30, 285);
             this.btnRegister.Size = new System.Drawing.Size(300, 42);
             this.btnRegister.Click += new System.EventHandler(this.btnRegister_Click);
 
             this.linkLogin.Text = "已有账号？去登录";
-            this.linkLogin.LinkColor = Color.FromArgb(37, 99, 235);
+            this.linkLogin.LinkColor = UiTheme.Primary;
             this.linkLogin.Font = new Font("微软雅黑", 9F);
             this.linkLogin.AutoSize = true;
             this.linkLogin.Location = new System.Drawing.Point(30, 338);
